@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using ObjCRuntime;
 
 namespace ZenneRix.V9
 {
@@ -65,6 +64,13 @@ namespace ZenneRix.V9
         LongFlag = 14
     }
 
+    /// <summary>
+    /// Function codes of V9SDKExecuteFunction; they cross as int.
+    /// </summary>
+    public enum SDKV9Functions
+    {
+    }
+
     public static class SDKWrapper
     {
         /// <summary>
@@ -123,15 +129,14 @@ namespace ZenneRix.V9
         public static extern int V9SDKAddController(int commLineId, byte controllerAddress);
 
         /// <summary>
-        /// A byte[] return has no length for the marshaller to copy, so these declarations do not
-        /// say how many reply or transmit bytes are valid; the transmit length comes from
-        /// V9SDKGetTransmitDataLength.
+        /// Return unmanaged pointers, so the caller copies the bytes itself, for example with
+        /// Marshal.Copy; the transmit length comes from V9SDKGetTransmitDataLength.
         /// </summary>
         [DllImport("__Internal")]
-        public static extern byte[] V9SDKGetReplyData(int commLineId);
+        public static extern System.IntPtr V9SDKGetReplyData(int commLineId);
 
         [DllImport("__Internal")]
-        public static extern byte[] V9SDKGetTransmitData(int commLineId);
+        public static extern System.IntPtr V9SDKGetTransmitData(int commLineId);
 
         [DllImport("__Internal")]
         public static extern int V9SDKGetTransmitDataLength(int commLineId);
