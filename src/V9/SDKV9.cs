@@ -80,24 +80,24 @@ namespace ZenneRix.V9
         /// </summary>
         const string DllName = "__Internal";
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern void PrintVersion();
 
         /// <summary>
         /// Returns an unmanaged pointer, so the caller has to marshal the text itself, for example
         /// with Marshal.PtrToStringAnsi.
         /// </summary>
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern System.IntPtr V9SDKGetVersion();
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKCommunicationSocketOpen(
             string hostName,
             ushort port,
             ushort readTimeout,
             [MarshalAs(UnmanagedType.Bool)] bool spider);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKCommunicationSocketOpenWithKey(
             string hostName,
             ushort port,
@@ -105,7 +105,7 @@ namespace ZenneRix.V9
             [MarshalAs(UnmanagedType.Bool)] bool spider,
             System.IntPtr commKey);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKCommunicationSerialOpen(
             string portName,
             uint baudRate,
@@ -113,7 +113,7 @@ namespace ZenneRix.V9
             byte stopBits,
             ushort readTimeout);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKCommunicationSerialOpenWithKey(
             string portName,
             uint baudRate,
@@ -122,42 +122,42 @@ namespace ZenneRix.V9
             ushort readTimeout,
             System.IntPtr commKey);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern void V9SDKCommunicationSocketClose(int commLineId);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKAddController(int commLineId, byte controllerAddress);
 
         /// <summary>
         /// Return unmanaged pointers, so the caller copies the bytes itself, for example with
         /// Marshal.Copy; the transmit length comes from V9SDKGetTransmitDataLength.
         /// </summary>
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern System.IntPtr V9SDKGetReplyData(int commLineId);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern System.IntPtr V9SDKGetTransmitData(int commLineId);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKGetTransmitDataLength(int commLineId);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern void V9SDKSetRecieveData(int commLineId, uint controllerAddress, ulong dataLength, byte[] data);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKPing(int commLineId);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKPingProtocolReaders(int commLineId, byte address);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKExecuteFunction(int commLineId, byte controllerAddress, byte reader, SDKV9Functions funct, byte param);
 
         /// <summary>
         /// Returns long where the other calls return int, so a caller must not narrow the result
         /// without checking its range.
         /// </summary>
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern long V9SDKReadTable(
             int commLineId,
             byte controllerAddress,
@@ -167,7 +167,7 @@ namespace ZenneRix.V9
             ushort atr = 0,
             byte param = 0);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKWriteTable(
             int commLineId,
             byte controllerAddress,
@@ -178,7 +178,7 @@ namespace ZenneRix.V9
             ushort atr = 0,
             byte param = 0);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKReWriteTable(
             int commLineId,
             byte controllerAddress,
@@ -189,7 +189,7 @@ namespace ZenneRix.V9
             ushort atr = 0,
             byte param = 0);
 
-        [DllImport("__Internal")]
+        [DllImport(DllName)]
         public static extern int V9SDKSetCounter(
             int commLineId, byte controllerAddress, byte param, byte counterId, long counterValue);
     }
