@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
-using System.Security.Cryptography;
 
 namespace ZenneRix.V9
 {
